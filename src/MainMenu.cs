@@ -148,6 +148,7 @@ public class MainMenu : MonoBehaviour {
         LevelUnlockPanel.SetActive(true);
     }
     public void YesUnlock() {
+        Application.LoadLevel("InAppScene");
     }
     public void NoUnlockPanel() {
         LevelUnlockPanel.SetActive(false);
@@ -157,6 +158,7 @@ public class MainMenu : MonoBehaviour {
         CarUnlockPanel.SetActive(true);
     }
     public void YesCarUnlock() {
+        Application.LoadLevel("InAppScene");
     }
     public void NocarUnLock() {
         CarUnlockPanel.SetActive(false);
@@ -181,8 +183,8 @@ public class MainMenu : MonoBehaviour {
         pnl_CarShowPnal.SetActive(true);
         nextBtn.SetActive(true);
         ShowRoom.SetActive(true);
-        // The showroom always opens on the first car model, whatever count holds.
-        currentCar = Instantiate(Car1, carInstatiatePos.position, carInstatiatePos.rotation) as GameObject;
+        prevBtn.SetActive(count > 0);
+        showCar();
     }
     /// <summary>
     /// Swaps the displayed model to match count after updating the lock and buy state. Values
@@ -427,9 +429,7 @@ public class MainMenu : MonoBehaviour {
 
 	public void criminalPnl_Back()
 	{
-		// Returning to the showroom spawns the first model even though count may still hold
-		// another index.
-		currentCar = Instantiate(Car1, carInstatiatePos.position, carInstatiatePos.rotation) as GameObject;
+		showCar();
 		pnl_CriminalPanal.SetActive(false);
 		pnl_CarShowPnal.SetActive(true);
 		ShowRoom.SetActive(true);

@@ -28,6 +28,7 @@ public class camControl : MonoBehaviour {
 
 	public void changeDepth()
 	{
+		mainCam.depth = 1;
 	}
 	/// <summary>
 	/// A higher criminal index gives a faster thief car: 2500, 3500 or 4000. Any other index keeps

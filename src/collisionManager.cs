@@ -153,6 +153,7 @@ public class collisionManager : MonoBehaviour {
 	}
 
 	public void fnc_HUD(){
+		HUD.SetActive (!HUD.activeSelf);
 	}
 
 	public void lvlComplete(){

@@ -35,10 +35,8 @@ public class lerp_cam : MonoBehaviour
 			// Scaled by the time scale, the loop lasts about transitionDuration seconds and stalls
 			// while the time scale is 0. The position then snaps to startPos.
 			t += Time.deltaTime * (Time.timeScale / transitionDuration);
-			// Because t is multiplied by the frame delta, the lerp covers only a small fraction of
-			// the path.
-			lerpCam.transform.position = Vector3.Lerp (initialPos.position, target.position, t*Time.deltaTime);
-			lerpCam.transform.rotation = Quaternion.Lerp (initialPos.rotation, target.rotation, t*Time.deltaTime);
+			lerpCam.transform.position = Vector3.Lerp (initialPos.position, target.position, t);
+			lerpCam.transform.rotation = Quaternion.Lerp (initialPos.rotation, target.rotation, t);
 
 			yield return 0;
 		}

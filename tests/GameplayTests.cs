@@ -29,6 +29,10 @@ public class GameplayTests : Host {
 		var before = intro.transform.position;
 		Do ("wait 1");
 		Assert.NotEqual (before, intro.transform.position);
+		Do ("wait 3");
+		Assert.Equal (-1f, intro.mainCam.depth);
+		Do ("wait 1");
+		Assert.Equal (1f, intro.mainCam.depth);
 	}
 
 	[Fact]
@@ -145,7 +149,7 @@ public class GameplayTests : Host {
 	}
 
 	[Fact]
-	public void ControlSwitchCyclesAndMapToggles () {
+	public void ControlSwitchMapAndHudButtons () {
 		Play (1, 1);
 		Do ("UIManager.controlSwitch");
 		Assert.True (UIManager.isStaring && !UIManager.isAccelrate);
@@ -157,6 +161,20 @@ public class GameplayTests : Host {
 		Assert.True (UIManager.isMap);
 		Do ("UIManager.map");
 		Assert.False (UIManager.isMap);
+		Do ("collisionManager.fnc_HUD");
+		Assert.False (Cm.HUD.activeSelf);
+		Do ("collisionManager.fnc_HUD");
+		Assert.True (Cm.HUD.activeSelf);
+	}
+
+	[Fact]
+	public void CutSceneCameraMovesToItsTargetThenToItsStart () {
+		Play (1, 1);
+		var cam = Find<lerp_cam> ();
+		Do ("trigger enemyCar", "wait 1.75");
+		Assert.InRange (cam.lerpCam.transform.position.y, 5.5f, 6.5f);
+		Do ("wait 2");
+		Assert.Equal (cam.startPos.position, cam.lerpCam.transform.position);
 	}
 
 	[Fact]

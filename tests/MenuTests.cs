@@ -75,6 +75,17 @@ public class MenuTests : Host {
 	}
 
 	[Fact]
+	public void ShowroomOpensAndReturnsOnTheCountedCar () {
+		Open (("MyCar", 2), ("car3", 1));
+		Do ("MainMenu.Showroom");
+		Assert.NotNull (GameObject.Find ("Car3(Clone)"));
+		Assert.True (Menu.SelectBtn.activeSelf && Menu.prevBtn.activeSelf && Menu.nextBtn.activeSelf);
+		Do ("MainMenu.NextCar", "MainMenu.CarSelect", "MainMenu.criminalPnl_Back");
+		Assert.NotNull (GameObject.Find ("Car4(Clone)"));
+		Assert.True (Menu.carLock4.activeSelf && Menu.BuyBtn.activeSelf);
+	}
+
+	[Fact]
 	public void CarBuySpendsCoinsOrShowsTheNoCoinsPanel () {
 		Open (("coins", 4000));
 		Do ("MainMenu.Showroom", "MainMenu.NextCar", "MainMenu.CarBuy");
@@ -134,9 +145,10 @@ public class MenuTests : Host {
 	[Fact]
 	public void StoreSceneAndUnlockPanels () {
 		Open ();
-		Do ("MainMenu.RemoveAds", "MainMenu.ShowRewrdedVideo");
-		Assert.Equal (2, log.ToString ().Split ("Scene InAppScene couldn't be loaded").Length - 1);
+		Do ("MainMenu.RemoveAds", "MainMenu.ShowRewrdedVideo", "MainMenu.YesUnlock", "MainMenu.YesCarUnlock");
+		Assert.Equal (4, log.ToString ().Split ("Scene InAppScene couldn't be loaded").Length - 1);
 		Assert.Equal (0, Application.loadedLevel);
+		Assert.Equal ((0, 0), (PlayerPrefs.GetInt ("lvl"), PlayerPrefs.GetInt ("car4")));
 		Do ("MainMenu.UnlockPanel", "MainMenu.UnlockCarpanel");
 		Assert.True (Menu.LevelUnlockPanel.activeSelf && Menu.CarUnlockPanel.activeSelf);
 		Do ("MainMenu.NoUnlockPanel", "MainMenu.NocarUnLock");
@@ -157,9 +169,10 @@ public class MenuTests : Host {
 	}
 
 	[Fact]
-	public void MoreGamesAndRateOpenTheStore () {
+	public void ShareMoreGamesAndRate () {
 		Open ();
-		Do ("ShareApp.more", "ShareApp.rateUs");
+		Do ("ShareApp.shareText", "ShareApp.more", "ShareApp.rateUs");
+		Assert.Matches ("OpenURL mailto:\\?subject=[^ &]+&body=https%3A%2F%2F[^ ]+\n", log.ToString ());
 		Assert.Equal (2, log.ToString ().Split ("OpenURL https://play.google.com/store/apps/").Length - 1);
 	}
 }
