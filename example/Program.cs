@@ -28,7 +28,6 @@ public static class Game {
 		var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
-		var player = GameObject.FindGameObjectWithTag ("Player");
 		if (words [0] == "wait") {
 			for (int i = (int) Math.Round (double.Parse (words [1], CultureInfo.InvariantCulture) * 60); i > 0; i--)
 				Engine.Frame ();
@@ -37,6 +36,7 @@ public static class Game {
 			Show ();
 			return;
 		} else if (words [0] == "trigger" || words [0] == "collide") {
+			var player = GameObject.FindGameObjectWithTag ("Player");
 			var other = words [0] == "trigger" ? GameObject.FindGameObjectWithTag (words [1]) : GameObject.Find (words [1]);
 			if (player == null || other == null) {
 				Console.WriteLine ("No player or no " + words [1] + " in play");
