@@ -67,7 +67,8 @@ public class UIManager : MonoBehaviour {
 				isMap = false;
 				AdsManager.Instance.PauseAd_Unity_Heyzapp_admob_applovin_Startapp ();
 				pausePanal.SetActive (true);
-				// The enlarged map is shrunk first, and time stops 1s later through time().
+				// The enlarged map is shrunk first, and time stops 1s later through time(), unless
+				// fnc_Resume cancels it.
 				Invoke ("time", 1f);
 
 			} else {
@@ -87,6 +88,7 @@ public class UIManager : MonoBehaviour {
 			isMap = false;
 		}
 		pausePanal.SetActive (false);
+		CancelInvoke ("time");
 		Time.timeScale= 1;
 		// time1 sets the scale to 1 again one second later, which is a repeat of the line above.
 		Invoke ("time1", 1f);

@@ -108,7 +108,7 @@ public class collisionManager : MonoBehaviour {
 			// Damage per traffic hit is 5 times the level index, so level 4 adds 20 and level 0
 			// adds none. The slider's max caps the value.
 			PlayerHealth.value += MainMenu.current_lvl*5;
-			if (PlayerHealth.value >= 100) {
+			if (PlayerHealth.value >= 100 && !isComplete && !isFailed && !IsInvoking ("lvlComplete") && !IsInvoking ("lvlFailed")) {
 				playerCam.depth = 2;
 				lerp_cam.isLerp = true;
 				Debug.Log ("you are in ttrafficc iffff");

@@ -118,13 +118,26 @@ namespace UnityEngine {
 			Engine.Step (routine);
 		}
 
+		readonly List<(string method, object call)> invoking = new List<(string, object)> ();
+
 		public void Invoke (string method, float time) {
-			StartCoroutine (Delay (method, time));
+			var call = new object ();
+			invoking.Add ((method, call));
+			StartCoroutine (Delay (method, time, call));
 		}
 
-		IEnumerator Delay (string method, float time) {
+		IEnumerator Delay (string method, float time, object call) {
 			yield return new WaitForSeconds (time);
-			Call (method);
+			if (invoking.Remove ((method, call)))
+				Call (method);
+		}
+
+		public void CancelInvoke (string method) {
+			invoking.RemoveAll (i => i.method == method);
+		}
+
+		public bool IsInvoking (string method) {
+			return invoking.Exists (i => i.method == method);
 		}
 
 		public static void print (object message) {

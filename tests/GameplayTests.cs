@@ -121,6 +121,10 @@ public class GameplayTests : Host {
 		Assert.Equal (1f, Time.timeScale);
 		Do ("wait 1");
 		Assert.Equal (0f, Time.timeScale);
+		Do ("UIManager.fnc_Resume");
+		EnlargeMap ();
+		Do ("UIManager.pause", "UIManager.fnc_Resume", "wait 2");
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
