@@ -88,11 +88,11 @@ public class MainMenu : MonoBehaviour {
         /// </summary>
         IEnumerator secondbannerz()
     {
-        int ss = 0;
-        while (ss <= 30)
+        int frame = 0;
+        while (frame <= 30)
         {
             yield return new WaitForSeconds(0f);
-            ss++;
+            frame++;
         }
     }
 
@@ -133,11 +133,11 @@ public class MainMenu : MonoBehaviour {
     IEnumerator nextlvlLoaded()
     {
 
-        int dd = 0;
-        while (dd <= 40)
+        int frame = 0;
+        while (frame <= 40)
         {
             yield return new WaitForSeconds(0f);
-            dd++;
+            frame++;
         }
 
         Application.LoadLevel(Application.loadedLevel + 1);
@@ -273,9 +273,9 @@ public class MainMenu : MonoBehaviour {
     /// </summary>
     public void CarBuy()
     {
-        int y = int.Parse(TotalCoins.text);
+        int shownCoins = int.Parse(TotalCoins.text);
         networkErrorPnal.SetActive(false);
-        if (count == 1 && y >= 3500) {
+        if (count == 1 && shownCoins >= 3500) {
             carLock2.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 3500);
             PlayerPrefs.SetInt("car2", 1);
@@ -283,7 +283,7 @@ public class MainMenu : MonoBehaviour {
             SelectBtn.SetActive(true);
             print("Unlock on 3500 coins");
         
-        } else if (count == 2 && y >= 5500) {
+        } else if (count == 2 && shownCoins >= 5500) {
             carLock3.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 5500);
             PlayerPrefs.SetInt("car3", 1);
@@ -291,7 +291,7 @@ public class MainMenu : MonoBehaviour {
             SelectBtn.SetActive(true);
             print("Unlock on 5500 coins");
 
-        } else if (count == 3 && y >= 7500) {
+        } else if (count == 3 && shownCoins >= 7500) {
             carLock4.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 7500);
             BuyBtn.SetActive(false);

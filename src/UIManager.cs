@@ -47,11 +47,11 @@ public class UIManager : MonoBehaviour {
 	IEnumerator mainmenuads()
 	{
 		
-		int ss = 0;
-		while(ss<=40)
+		int frame = 0;
+		while(frame<=40)
 		{
 			yield return new WaitForSeconds(0f);
-			ss++;
+			frame++;
 		}
 		
 		// Scene 0 is assumed to be the main menu.
