@@ -11,8 +11,6 @@ public class lerp_cam : MonoBehaviour
 	public float transitionDuration = 3.5f;
 	public static bool isLerp;
 
-	float t_ = 6f;
-
 	// Use this for initialization
 	void Start ()
 	{
