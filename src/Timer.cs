@@ -34,7 +34,7 @@ public class Timer : MonoBehaviour {
 		if (total_time<=0 && !lvlover) {
 		collisionManager.isFailed = true;
 
-			// With the enlarged map open, the pause is delayed 2s through map(), presumably so the
+			// With the enlarged map open, the pause is delayed 2s through stopTime(), presumably so the
 			// map can shrink first.
 			if (UIManager.isMap) {
 				MinMap.GetComponent<bl_MiniMap>().ToggleSize();
@@ -42,7 +42,7 @@ public class Timer : MonoBehaviour {
 
 					lvlover = true;
 			lvlOverPanal.SetActive (true);
-			Invoke ("map", 2f);
+			Invoke ("stopTime", 2f);
 			AdsManager.Instance.FailAd_Heyzapp_Admob_Unity_Applovin_Startapp ();
 			} else {
 
@@ -54,7 +54,7 @@ public class Timer : MonoBehaviour {
 		}
 	}
 
-	void map(){
+	void stopTime(){
 		Time.timeScale = 0f;
 	}
 }

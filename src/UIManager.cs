@@ -67,9 +67,9 @@ public class UIManager : MonoBehaviour {
 				isMap = false;
 				AdsManager.Instance.PauseAd_Unity_Heyzapp_admob_applovin_Startapp ();
 				pausePanal.SetActive (true);
-				// The enlarged map is shrunk first, and time stops 1s later through time(), unless
+				// The enlarged map is shrunk first, and time stops 1s later through stopTime(), unless
 				// fnc_Resume cancels it.
-				Invoke ("time", 1f);
+				Invoke ("stopTime", 1f);
 
 			} else {
 
@@ -88,10 +88,10 @@ public class UIManager : MonoBehaviour {
 			isMap = false;
 		}
 		pausePanal.SetActive (false);
-		CancelInvoke ("time");
+		CancelInvoke ("stopTime");
 		Time.timeScale= 1;
-		// time1 sets the scale to 1 again one second later, which is a repeat of the line above.
-		Invoke ("time1", 1f);
+		// resumeTime sets the scale to 1 again one second later, which is a repeat of the line above.
+		Invoke ("resumeTime", 1f);
 		AdsManager.Instance.HideBanner ();
 	}
 
@@ -129,10 +129,10 @@ public class UIManager : MonoBehaviour {
 		}
 	}
 
-	void time(){
+	void stopTime(){
 		Time.timeScale = 0f;
 	}
-	void time1(){
+	void resumeTime(){
 		Time.timeScale = 1f;
 	}
 
